@@ -20,7 +20,7 @@ namespace RolePlaying
         }
         public override void LoadContent()
         {
-            texture = Level.Content.Load<Texture2D>("Tiles/Items/Coin");
+            texture = Level.Content.Load<Texture2D>("Tiles/Items/coin");
             // Origin is the texture centre, e.g. a 32x24 texture gives (16, 12).
             origin = new Vector2(texture.Width / 2f, texture.Height / 2f);
             collectedSound = Level.Content.Load<SoundEffect>("Sounds/GemCollected");

@@ -13,6 +13,8 @@ namespace RolePlaying
         // Level
         public static Level currentLevel;
 
+        public static GameTime globalGameTime;
+
         // Physics constants...
         public const float MoveAcceleration = 13000.0f;
         /// <summary>

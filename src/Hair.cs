@@ -41,7 +41,7 @@ namespace RolePlaying
             DialogueMaster.AddSoundToQue(collectedSound);
         }
 
-        public override void Draw(SpriteBatch spriteBatch)
+        public void Draw(SpriteBatch spriteBatch)
         {
             float nameWidth = Global.debugFont.MeasureString(Name).X;
             // Centres the label horizontally on Position and lifts it just above the sprite.

@@ -155,7 +155,7 @@ namespace RolePlaying
         /// <summary>
         /// Adds the item's Count to the inventory and queues the pickup sound.
         /// </summary>
-        public void OnCollected(Player collectedBy)
+        public virtual void OnCollected(Player collectedBy)
         {
             collectedBy.AddToInventory(this, Count);
             DialogueMaster.AddSoundToQue(collectedSound);
@@ -170,7 +170,7 @@ namespace RolePlaying
             Tradeable = _tradeable;
         }
 
-        public void Update(GameTime gameTime)
+        public virtual void Update(GameTime gameTime)
         {
             sprite.PlayAnimation(animation);
 

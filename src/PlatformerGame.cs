@@ -10,8 +10,6 @@ using Microsoft.Xna.Framework.Media;
 #endif
 using System.IO;
 using System.Diagnostics;
-using RolePlayGame;
-using RPG_Lib;
 
 namespace RolePlaying
 {

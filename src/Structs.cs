@@ -17,6 +17,19 @@ namespace RolePlaying
         public List<GameObject> content;
     }
 
+    /// <summary>
+    /// One cell of a level's grid. A value type, so a cell can be read before it is filled.
+    /// </summary>
+    public struct MapObject
+    {
+        public CollisionKind Collision;
+        public KindOfObject typeOfObject;
+        public int X;
+        public int Y;
+        public Rectangle rectange;
+        public int GroundLevel;
+    }
+
     public struct TriggerObject
     {
         public String name;
@@ -89,7 +102,8 @@ namespace RolePlaying
         Passable = 0,
         Impassable = 1,
         CliffLeft = 2,
-        CliffRight = 3
+        CliffRight = 3,
+        None = 4
     }
 
     public enum DialOption_NPC
@@ -113,6 +127,10 @@ namespace RolePlaying
     public enum DialOption_Player
     {
         WhoAreYou,
+        /// <summary>
+        /// The option that carries no quest: "Wer bist du?".
+        /// </summary>
+        NoTopic = WhoAreYou,
         WhatsTheTask,
         Accept,
         Denie,
@@ -184,6 +202,7 @@ namespace RolePlaying
         Coin,
         ManaPoison,
         HealPoison,
+        Hair,
         LAST_INDEX
     }
 
@@ -228,6 +247,7 @@ namespace RolePlaying
         GiftReady,
         Done,
         Failed,
+        Inactive,
         LAST_INDEX
     }
 
