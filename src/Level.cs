@@ -610,9 +610,9 @@ namespace RolePlaying
 
         public MapObject GetKindOfObjectAt(int x, int y)
         {
-            // Columns -1 and tileCountX and row -1 get a fresh impassable border tile with an
-            // empty rectangle instead of indexing the array.
-            if (x != lvlInfo.tileCountX && x != -1 && y != -1)
+            // Columns -1 and tileCountX and rows -1 and tileCountY get a fresh impassable border
+            // tile with an empty rectangle instead of indexing the array.
+            if (x != lvlInfo.tileCountX && x != -1 && y != -1 && y != lvlInfo.tileCountY)
             {
                 return tiles[x, y];
             }

@@ -53,6 +53,11 @@ namespace RolePlaying
 
         private int waitTime = 0;
 
+        /// <summary>
+        /// Draws the walk directions; made once from RandomSeed.
+        /// </summary>
+        private Random random;
+
         public List<Quest> QuestsOfNPC = new List<Quest>();
         public AnimationPlayer sprite;
         public FaceDirection viewDirection = FaceDirection.Left;
@@ -371,10 +376,9 @@ namespace RolePlaying
         {
             movement_X = 0;
             movement_Y = 0;
-            // A new Random built from the same fixed seed yields the same first value on every
-            // call. So for a given RandomSeed the drawn direction is the same each time; only the
-            // timing below varies.
-            Random random = new Random(this.RandomSeed);
+            // One generator per NPC, seeded once from its RandomSeed, so each call draws anew.
+            if (random == null)
+                random = new Random(this.RandomSeed);
             // The time generator is seeded from the clock. Next(3, 7) returns 3 to 6 seconds,
             // because the upper bound is exclusive.
             Random RandomTime = new Random();
@@ -384,9 +388,8 @@ namespace RolePlaying
             timeSpanToWalk = timeToChangeView - currentSeconds;
             lastTimeChangedView = currentSeconds;
             FaceDirection oldDirection = viewDirection;
-            // Next(0, 3) returns 0, 1 or 2. So only the first three FaceDirection values can be
-            // drawn here.
-            FaceDirection newDirection = (FaceDirection)random.Next(0, 3);
+            // Next(0, 4) returns 0 to 3, so any of the four FaceDirection values can be drawn.
+            FaceDirection newDirection = (FaceDirection)random.Next(0, 4);
             switch (newDirection)
             {
                 case FaceDirection.Up:

@@ -314,7 +314,7 @@ namespace RolePlaying
             if (level != null)
                 level.Dispose();
 
-            if (levelIndex == 4)
+            if (levelIndex >= Global.levelNames.Count)
             {
                 DisplayFinalMessage = true;
             }

@@ -82,7 +82,7 @@ namespace RolePlaying
             // state.
             state = QuestState.InProgress;
         }
-        public void Finish() { shallCheckForItem = false; state = QuestState.Failed; }
+        public void Finish() { shallCheckForItem = false; state = QuestState.Done; }
         /// <summary>
         /// Stops item checks and marks the quest failed.
         /// </summary>

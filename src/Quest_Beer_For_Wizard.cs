@@ -18,6 +18,7 @@ namespace RolePlaying
             NeedsItemToFinish = true;
             referenceNPC = KindOfNPC.Wizard;
             ItemToGet = KindOfItem.Beer;
+            ItemAmountToGet = 1;
 
             string[] npcDialogue = File.ReadAllLines("Content/" + Directory + "npc.txt");
             string[] playerDialogue = File.ReadAllLines("Content/" + Directory + "player.txt");
