@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 if ! command -v xvfb-run >/dev/null || ! command -v ffprobe >/dev/null || ! fc-list | grep -q DejaVuSans.ttf; then
   apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq xvfb xauth ffmpeg fonts-dejavu-core libgl1-mesa-dri >/dev/null
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq xvfb xauth ffmpeg fontconfig fonts-dejavu-core libgl1-mesa-dri >/dev/null
 fi
 export ALSOFT_DRIVERS=null
 run=()
