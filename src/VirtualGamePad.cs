@@ -13,7 +13,10 @@ namespace RolePlaying
     public class VirtualGamePad
     {
         private readonly Vector2 baseScreenSize;
-        private Matrix globalTransformation;
+        /// <summary>
+        /// Maps touch positions from the screen back to the base screen size.
+        /// </summary>
+        private readonly Matrix inverseTransformation;
         private readonly Texture2D arrow;
 
         /// <summary>
@@ -24,7 +27,7 @@ namespace RolePlaying
         public VirtualGamePad(Vector2 baseScreenSize, Matrix globalTransformation, Texture2D arrow)
         {
             this.baseScreenSize = baseScreenSize;
-            this.globalTransformation = Matrix.Invert(globalTransformation);
+            inverseTransformation = Matrix.Invert(globalTransformation);
             this.arrow = arrow;
         }
 
@@ -59,7 +62,7 @@ namespace RolePlaying
                 if (touch.State != TouchLocationState.Pressed && touch.State != TouchLocationState.Moved)
                     continue;
 
-                Vector2 position = Vector2.Transform(touch.Position, globalTransformation);
+                Vector2 position = Vector2.Transform(touch.Position, inverseTransformation);
                 Point point = new Point((int)position.X, (int)position.Y);
                 if (LeftArrowBounds.Contains(point))
                     buttons |= Buttons.DPadLeft;

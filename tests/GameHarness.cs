@@ -110,6 +110,7 @@ namespace RolePlaying.Tests
                 DialogueMaster.Update(new GameTime(clock, TimeSpan.Zero), player);
                 texts.Add(DialogueMaster.DialogueTextToDisplay);
             }
+            // One more update with the queue empty: ends the talk after a final line.
             clock += TimeSpan.FromMinutes(1);
             DialogueMaster.Update(new GameTime(clock, TimeSpan.Zero), player);
             return texts;
