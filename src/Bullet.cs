@@ -85,10 +85,9 @@ namespace RolePlaying
             this.Position = position;
 
             this.fireDirection = direction;
-            // TotalGameTime.Seconds is only the seconds part (0-59) of the running time, so the
-            // flight time stored here and the difference taken in Update jump back when a minute
-            // boundary is crossed.
-            this.startFlightTime = time.TotalGameTime.Seconds;
+            // Whole seconds of the whole running time, so the difference taken in Update keeps
+            // counting across minute boundaries.
+            this.startFlightTime = (int)time.TotalGameTime.TotalSeconds;
 
             LoadContent();
 
@@ -108,6 +107,8 @@ namespace RolePlaying
                                         0.2f, false);
             anim_fly = new Animation(Level.Content.Load<Texture2D>("Sprites/Bullets/Fireball/fly"),
                                         0.1f, true);
+            // The collision box covers the whole fly frame.
+            localBounds = new Rectangle(0, 0, anim_fly.FrameWidth, anim_fly.FrameHeight);
 
             // Every bullet queues its firing sound as its content loads, so building a Bullet
             // always plays it once.
@@ -134,9 +135,9 @@ namespace RolePlaying
         {
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            // Whole seconds since launch, taken from the seconds part of the clock. For example,
-            // launched at second 55 and now at second 3 of the next minute, this gives -52.
-            flightDuration = gameTime.TotalGameTime.Seconds-startFlightTime;
+            // Whole seconds since launch. For example, launched at 0:55 and now at 1:03, this
+            // gives 8.
+            flightDuration = (int)gameTime.TotalGameTime.TotalSeconds-startFlightTime;
             // Replays the flying animation every frame, so the explosion started by Destroy is
             // replaced on the next Update if Update keeps running.
             sprite.PlayAnimation(anim_fly);

@@ -118,8 +118,8 @@ namespace RolePlaying
             if (player.ShallUseInventoryItem)
             {
                 player.ShallUseInventoryItem = false;
-                // Empty slots beyond the item count are ignored.
-                if (FrameIndex() <= player.Inventory.Count)
+                // Only the player's own slots are used; empty ones beyond the item count are ignored.
+                if (!FrameOnSecondInventory && FrameIndex() <= player.Inventory.Count)
                 {
                     player.Inventory[FrameIndex() - 1].Use(gameTime, player, 1);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -311,7 +312,9 @@ namespace RolePlaying
             // move to the next level
             levelIndex++;
 
-            if (level != null)
+            // The last level stays loaded behind the final message, since Update and Draw keep
+            // using it.
+            if (level != null && levelIndex < Global.levelNames.Count)
                 level.Dispose();
 
             if (levelIndex >= Global.levelNames.Count)
@@ -322,7 +325,7 @@ namespace RolePlaying
             {
                 var path = string.Format("Content/Levels/{0}", Global.levelNames[levelIndex]);
 
-                System.IO.Stream fp = TitleContainer.OpenStream(path + "/height.ldf");
+                using System.IO.Stream fp = TitleContainer.OpenStream(path + "/height.ldf");
                 using (Stream fs = TitleContainer.OpenStream(path + "/tiles.ldf"))
                 {
                     level = new Level(Services, fs, fp, Global.levelNames[levelIndex], levelIndex, this._camera);
@@ -370,7 +373,7 @@ namespace RolePlaying
 
             hideBatch.End();
 
-            hudBatch.Begin(transformMatrix: null);
+            hudBatch.Begin(transformMatrix: globalTransformation);
 
             DrawHud(gameTime);
 
@@ -575,9 +578,10 @@ namespace RolePlaying
                 }
                 hudBatch.Draw(itemFrame, framePositionTMP, null, Color.BlueViolet, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
                 
-                if(InventoryMaster.FrameIndex()-1 < level.Player.Inventory.Count)
+                List<Item> frameInventory = InventoryMaster.FrameOnSecondInventory ? InventoryMaster.SecondInventory : level.Player.Inventory;
+                if(InventoryMaster.FrameIndex()-1 < frameInventory.Count)
                 {
-                    DrawShadowedString(Global.endFont, level.Player.Inventory[InventoryMaster.FrameIndex() - 1].Name, leftOverlayText, Color.Red);
+                    DrawShadowedString(Global.endFont, frameInventory[InventoryMaster.FrameIndex() - 1].Name, leftOverlayText, Color.Red);
                 }
                 
             }

@@ -323,7 +323,7 @@ namespace RolePlaying
         public int InvContainsItemAt(KindOfItem check)
         {
             // Returns the index of the first entry of this kind, or -1 if there is none. The
-            // inventory is treated as holding one stack per kind.
+            // inventory holds one stack per kind, and per id for keys.
             for (int i = 0; i <= Inventory.Count - 1; i++)
             {
                 if (Inventory[i].type == check)
@@ -363,10 +363,10 @@ namespace RolePlaying
         /// <param name="count"></param>
         public Boolean AddToInventory(Item itemToAdd, int count)
         {
-            // A new kind adds the passed instance itself. An existing kind only adds to that
-            // stack's count. The count parameter is not used; the amount comes from
-            // itemToAdd.Count. Returns true only when a new stack was created.
-            int contains = InvContainsItemAt(itemToAdd.type);
+            // A new kind, or a key with a new id, adds the passed instance itself. An existing
+            // stack only adds to its count. The count parameter is not used; the amount comes
+            // from itemToAdd.Count. Returns true only when a new stack was created.
+            int contains = Inventory.FindIndex(item => item.type == itemToAdd.type && item.KeyID == itemToAdd.KeyID);
             if (contains == -1)
             {
                 Inventory.Add(itemToAdd);
@@ -610,15 +610,14 @@ namespace RolePlaying
             if (IsAlive)
             {
                 // Death is checked once per update while alive. OnKilled clears IsAlive, so the
-                // die animation starts only once.
+                // die animation starts only once, and no walk or idle animation replaces it.
                 if (HP == 0)
                 {
                     OnKilled();
                 }
-
                 // A dead zone of 0.02 px/s keeps leftover damped velocity from showing the walk
                 // animation. Horizontal movement takes priority over vertical for the animation.
-                if (Math.Abs(Velocity.X) - 0.02f > 0)
+                else if (Math.Abs(Velocity.X) - 0.02f > 0)
                 {
                     sprite.PlayAnimation(runAnimation);
                     if (Velocity.X > 0)
@@ -732,14 +731,14 @@ namespace RolePlaying
             if (cK.IsKeyDown(Keys.Back)) { pressed_Key_Backspace = true; }
             if (cK.IsKeyUp(Keys.Back) && pressed_Key_Backspace == true)
             {
-                // InteractingObject is read only when IsInteract is true. The Backspace latch
-                // stays set if the condition fails, so a later release can still close the chest.
+                // InteractingObject is read only when IsInteract is true. The latch is cleared
+                // either way, so a press outside a chest is dropped rather than delayed.
                 if (IsInteract == true
                     && InteractingObject.type == GameObjectType.Chest)
                 {
                     InteractingObject.StopInteract(this, gameTime);
-                    pressed_Key_Backspace = false;
                 }
+                pressed_Key_Backspace = false;
                 
             }
 
@@ -1118,6 +1117,8 @@ namespace RolePlaying
                                 }
                                 break;
                         }
+                        // A teleport moves the player, so later tiles test the new bounds.
+                        bounds = BoundingRectangle;
                     }
                     #endregion
 

@@ -1,5 +1,7 @@
 namespace RolePlaying
 {
+    // The WINDOWS and XBOX builds take their entry point from Program.cs.
+#if !(WINDOWS || XBOX)
     /// <summary>
     /// The main class.
     /// </summary>
@@ -15,4 +17,5 @@ namespace RolePlaying
                 game.Run();
         }
     }
+#endif
 }

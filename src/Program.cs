@@ -15,7 +15,7 @@ namespace RolePlaying
                     game.Run();
                 }
             }
-            catch { }
+            catch (System.Exception e) { System.Console.Error.WriteLine(e); }
         }
     }
 #endif

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -25,6 +26,22 @@ namespace RolePlaying.Tests
                 Assert.NotNull(Global.endFont);
                 Assert.NotNull(Global.Sound_LevelFinished);
                 game.RunOneFrame();
+
+                // With the 4K base size the HUD is scaled onto the back buffer: the top left corner
+                // of its overlay, 600 base pixels from the right edge, shows its dark grey.
+                FieldInfo baseSize = typeof(PlatformerGame).GetField("baseScreenSize", BindingFlags.NonPublic | BindingFlags.Instance);
+                baseSize.SetValue(game, new Vector2(3840, 2160));
+                game.ScalePresentationArea();
+                typeof(PlatformerGame).GetMethod("Draw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, new object[] { NextTime() });
+                Color[] pixel = new Color[1];
+                int x = game.GraphicsDevice.PresentationParameters.BackBufferWidth * 3240 / 3840;
+                game.GraphicsDevice.GetBackBufferData(new Rectangle(x + 2, 2, 1, 1), pixel, 0, 1);
+                baseSize.SetValue(game, new Vector2(1920, 1080));
+                game.ScalePresentationArea();
+                // The overlay is grey 30 at alpha 200, so whatever lies below, each channel ends
+                // between 23 and 79.
+                foreach (byte channel in new[] { pixel[0].R, pixel[0].G, pixel[0].B })
+                    Assert.InRange(channel, 23, 79);
             });
         }
 
@@ -129,6 +146,9 @@ namespace RolePlaying.Tests
                 Assert.False(player.InventoryIsOpen);
                 Assert.Equal("Ohne den richtigen Schluessel krieg ich das nie auf!", Assert.Single(Queue).Text);
 
+                // A second key with another id keeps its own id.
+                player.AddToInventory(new Beer(level, Vector2.Zero, 1), 1);
+                player.AddToInventory(new Key(level, Vector2.Zero, 1, 7), 1);
                 player.AddToInventory(new Key(level, Vector2.Zero, 1, 123), 1);
                 player.ShallInteract = true;
                 Frames(level, 1);
@@ -141,6 +161,10 @@ namespace RolePlaying.Tests
                 Frames(level, 1);
                 Assert.Empty(InventoryMaster.SecondInventory);
                 Assert.NotEqual(-1, player.InvContainsItemAt(KindOfItem.Coin));
+                // Use with the frame on the chest leaves the player's beer in slot 1 alone.
+                player.ShallUseInventoryItem = true;
+                Frames(level, 1);
+                Assert.Equal(KindOfItem.Beer, player.Inventory[0].type);
             });
         }
 
@@ -186,9 +210,10 @@ namespace RolePlaying.Tests
         {
             Run(game =>
             {
-                Load(game, Global.levelNames.Count - 1);
+                Level last = Load(game, Global.levelNames.Count - 1);
                 LoadNextLevel(game);
                 Assert.True(game.DisplayFinalMessage);
+                Assert.False(last.Player.idleAnimation.Texture.IsDisposed);
                 LoadNextLevel(game);
                 Assert.True(game.DisplayFinalMessage);
             });
@@ -272,6 +297,18 @@ namespace RolePlaying.Tests
                 level.StartNewLife();
                 Assert.True(player.IsAlive);
                 Assert.Equal(start, player.Position);
+
+                // HP at 0 kills too, and the die animation is not replaced in the same frame.
+                player.HP = 0;
+                Frames(level, 1);
+                Assert.False(player.IsAlive);
+                AnimationPlayer sprite = (AnimationPlayer)typeof(Player).GetField("sprite", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+                Assert.Equal("Sprites/Player/Die", sprite.Animation.Texture.Name);
+
+                // A bullet fired at 0:55 is out of time at 1:10.
+                Bullet late = new Bullet(new GameTime(TimeSpan.FromSeconds(55), TimeSpan.Zero), level, new Vector2(200, 200), null, null, FaceDirection.Left);
+                late.Update(new GameTime(TimeSpan.FromSeconds(70), TimeSpan.Zero));
+                Assert.True(late.shallDestroy);
             });
         }
     }
