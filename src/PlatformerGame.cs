@@ -313,16 +313,16 @@ namespace RolePlaying
             levelIndex++;
 
             // The last level stays loaded behind the final message, since Update and Draw keep
-            // using it.
-            if (level != null && levelIndex < Global.levelNames.Count)
-                level.Dispose();
-
+            // using it; only a level that is replaced is disposed.
             if (levelIndex >= Global.levelNames.Count)
             {
                 DisplayFinalMessage = true;
             }
             else
             {
+                if (level != null)
+                    level.Dispose();
+
                 var path = string.Format("Content/Levels/{0}", Global.levelNames[levelIndex]);
 
                 using System.IO.Stream fp = TitleContainer.OpenStream(path + "/height.ldf");
