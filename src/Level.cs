@@ -114,19 +114,19 @@ namespace RolePlaying
             // that call creates.
             LoadHeightFile(heightStream);
             
-            // Slots 2 and 5 are never set here, so anything drawing them must fill them first.
-            Global.layers = new Texture2D[7];
+            // The Items and ItemsTop slots are never set here, so anything drawing them must fill them first.
+            Global.layers = new Texture2D[Global.textLayerCount];
 
             teleport_inlet = new Animation(Content.Load<Texture2D>("Sprites/Effects/fackel"), 0.3f, true);
             testTex = Content.Load<Texture2D>("Tiles/teleporter");
             
-            Global.layers[0] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/back");
-            Global.layers[1] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/ground");
+            Global.layers[(int)TexLayer.Background] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/back");
+            Global.layers[(int)TexLayer.GroundTexture] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/ground");
             
             
-            Global.layers[3] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/player");
-            Global.layers[4] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/hide");
-            Global.layers[6] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/HUD");
+            Global.layers[(int)TexLayer.Player] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/player");
+            Global.layers[(int)TexLayer.HideTexture] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/hide");
+            Global.layers[(int)TexLayer.HUD] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/HUD");
 
             // Load sounds.
             
@@ -905,7 +905,7 @@ namespace RolePlaying
             if (!Global.HideLevelImage)
             {
                 
-                spriteBatch.Draw(Global.layers[1], Vector2.Zero, null, Color.White, 0.0f, new Vector2(0, 0), 1f, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(Global.layers[(int)TexLayer.GroundTexture], Vector2.Zero, null, Color.White, 0.0f, new Vector2(0, 0), 1f, SpriteEffects.None, 0.1f);
                 // The animation sits at a fixed map position of (160, 320).
                 fireSprite.Draw(gameTime, spriteBatch, Vector2.Zero - new Vector2(32, 0) + new Vector2(192, 320), SpriteEffects.None);
             }
@@ -949,7 +949,7 @@ namespace RolePlaying
             if (!Global.HideLevelImage)
             {
                 // The hide layer uses depth 0.4, above the 0.1 ground layer.
-                spriteBatch.Draw(Global.layers[4], Vector2.Zero, null, Color.White, 0.0f, new Vector2(0, 0), 1f, SpriteEffects.None, 0.4f);
+                spriteBatch.Draw(Global.layers[(int)TexLayer.HideTexture], Vector2.Zero, null, Color.White, 0.0f, new Vector2(0, 0), 1f, SpriteEffects.None, 0.4f);
             }
         }
     }

@@ -44,7 +44,7 @@ namespace RolePlaying
         public bool allow_WalkDown { get; set; }
         public bool allow_WalkLeft { get; set; }
         public bool allow_WalkRight { get; set; }
-        public Item[] Inventory = new Item[10];
+        public Item[] Inventory = new Item[Global.INVENTORY_SIZE];
         public string Name { get; set; }
         public TimeSpan TimeToDisplayDiaBox { get; set; }
 
@@ -123,14 +123,14 @@ namespace RolePlaying
             Vector2 previousPosition = Position;
 
             // Acceleration
-            velocity.X += movement_X * 13000f * elapsedTimeSec;
-            velocity.Y += movement_Y * 13000f * elapsedTimeSec;
+            velocity.X += movement_X * Global.MoveAcceleration * elapsedTimeSec;
+            velocity.Y += movement_Y * Global.MoveAcceleration * elapsedTimeSec;
             // Frictions
-            velocity.X *= 0.48f;
-            velocity.Y *= 0.48f;
+            velocity.X *= Global.GroundDragFactor;
+            velocity.Y *= Global.GroundDragFactor;
 
-            velocity.X = MathHelper.Clamp(velocity.X, -1750.0f, 1750.0f);
-            velocity.Y = MathHelper.Clamp(velocity.Y, -1750.0f, 1750.0f);
+            velocity.X = MathHelper.Clamp(velocity.X, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
+            velocity.Y = MathHelper.Clamp(velocity.Y, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
 
             Position += velocity * elapsedTimeSec;
             // Positions are kept on whole pixels. A per-frame step under 0.5 px rounds back to the

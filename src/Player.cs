@@ -954,16 +954,16 @@ namespace RolePlaying
             // multiplied by 0.48 every frame as damping. At 60 fps with a key held, one frame adds
             // about 13000 / 60 ≈ 217. The velocity settles near 217 * 0.48 / (1 - 0.48) ≈ 200
             // px/s, well below the clamp.
-            velocity.X += movement_X * 13000 * elapsedTime;
-            velocity.Y += movement_Y * 13000 * elapsedTime;
+            velocity.X += movement_X * Global.MoveAcceleration * elapsedTime;
+            velocity.Y += movement_Y * Global.MoveAcceleration * elapsedTime;
             // The damping is applied per frame, not per second, so how quickly the player stops
             // depends on the frame rate.
-            velocity.X *= 0.48f;
-            velocity.Y *= 0.48f;
+            velocity.X *= Global.GroundDragFactor;
+            velocity.Y *= Global.GroundDragFactor;
 
             // Make some limits...
-            velocity.X = MathHelper.Clamp(velocity.X, (float)-1750, (float)1750);
-            velocity.Y = MathHelper.Clamp(velocity.Y, (float)-1750, (float)1750);
+            velocity.X = MathHelper.Clamp(velocity.X, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
+            velocity.Y = MathHelper.Clamp(velocity.Y, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
 
             Position += velocity * elapsedTime;
             // The position is rounded to whole pixels before collisions run. This keeps the
