@@ -15,7 +15,7 @@ namespace RolePlaying
     {
         public MapObject[,] tiles;
         public LevelInfo lvlInfo;
-        public Texture2D testTex;
+        public Texture2D teleporterTex;
         public SpriteFont hudFont;
 
         private Vector2 start_position = Vector2.Zero;
@@ -118,7 +118,7 @@ namespace RolePlaying
             Global.layers = new Texture2D[Global.textLayerCount];
 
             teleport_inlet = new Animation(Content.Load<Texture2D>("Sprites/Effects/fackel"), 0.3f, true);
-            testTex = Content.Load<Texture2D>("Tiles/teleporter");
+            teleporterTex = Content.Load<Texture2D>("Tiles/teleporter");
             
             Global.layers[(int)TexLayer.Background] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/back");
             Global.layers[(int)TexLayer.GroundTexture] = Content.Load<Texture2D>("Tiles/Levels/" + lvlInfo.folderName + "/ground");

@@ -32,11 +32,11 @@ namespace RolePlaying
         public int yDirection { get; set; }
         public int TileIndex_X()
         {
-            return (int)Math.Floor(Position.X / MoveSpeed);
+            return (int)Math.Floor(Position.X / TileSize);
         }
         public int TileIndex_Y()
         {
-            return (int)Math.Floor(Position.Y / MoveSpeed);
+            return (int)Math.Floor(Position.Y / TileSize);
         }
         public int effectIndex { get; set; }
         public int RandomSeed { get; set; }
@@ -49,7 +49,7 @@ namespace RolePlaying
         public TimeSpan TimeToDisplayDiaBox { get; set; }
 
         private const float MaxWaitTime = 0.5f;
-        private const float MoveSpeed = 64.0f;
+        private const float TileSize = 64.0f;
 
         private int waitTime = 0;
 
@@ -159,10 +159,10 @@ namespace RolePlaying
         {
             // Get the npc's bounding rectangle and find neighboring tiles.
             Rectangle bounds = BoundingRectangle;
-            int leftTile = (int)Math.Floor(bounds.Left / MoveSpeed);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / MoveSpeed));
-            int topTile = (int)Math.Floor(bounds.Top / MoveSpeed);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / MoveSpeed));
+            int leftTile = (int)Math.Floor(bounds.Left / TileSize);
+            int rightTile = (int)Math.Ceiling(bounds.Right / TileSize);
+            int topTile = (int)Math.Floor(bounds.Top / TileSize);
+            int bottomTile = (int)Math.Ceiling(bounds.Bottom / TileSize);
 
             IsOnTeleport = false;
             // The tile index is read from Position, not from the bounding box. Reading x ± 1 and y
@@ -245,7 +245,7 @@ namespace RolePlaying
                     }
 
                     //Handle collisions
-                    if (tempObject.Y <= Position.Y / MoveSpeed)
+                    if (tempObject.Y <= Position.Y / TileSize)
                         switch (tempObject.typeOfObject)
                         {
                             // Teleporters work in pairs: A sends to B, B to A, C to D, D to C.
@@ -314,7 +314,7 @@ namespace RolePlaying
         }
 
         // To avoid collisions foresee the npc to the colliding direction
-        private void TurnPlayerAround(GameTime gameTime)
+        private void TurnAround(GameTime gameTime)
         {
             movement_X = 0;
             movement_Y = 0;
@@ -815,7 +815,7 @@ namespace RolePlaying
 
             if (Global.ShowDebugInformation)
             {
-                spriteBatch.Draw(player.recText_player, BoundingRectanglePosition(), null, Color.Red, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0.2f);
+                spriteBatch.Draw(player.recTex_Player, BoundingRectanglePosition(), null, Color.Red, 0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0.2f);
             }
 
             // Drawing the interacting character

@@ -57,7 +57,7 @@ namespace RolePlaying
 
         Texture2D HUD_overlay;
 
-        Texture2D cursorText;
+        Texture2D cursorTex;
         
         // Meta-level game state.
         int levelIndex = -1;
@@ -150,7 +150,7 @@ namespace RolePlaying
             Global.endFont = Content.Load<SpriteFont>("Fonts/ende");
 
             //Load Cursor
-            this.cursorText = Content.Load<Texture2D>("Overlays/cursor");
+            this.cursorTex = Content.Load<Texture2D>("Overlays/cursor");
 
 
             // Load overlay textures.

@@ -156,7 +156,7 @@ namespace RolePlaying
         public Texture2D recTex_Top_Right;
         public Texture2D recTex_Bottom_Left;
         public Texture2D recTex_Bottom_Right;
-        public Texture2D recText_player;
+        public Texture2D recTex_Player;
         private Animation weapon_Left;
         private Animation weapon_Up;
         private Animation weapon_Down;
@@ -519,7 +519,7 @@ namespace RolePlaying
             recTex_Top_Right = Level.Content.Load<Texture2D>("Tiles/rect_16_top_right");
             recTex_Bottom_Left = Level.Content.Load<Texture2D>("Tiles/rect_16_bottom_left");
             recTex_Bottom_Right = Level.Content.Load<Texture2D>("Tiles/rect_16_bottom_right");
-            recText_player = Level.Content.Load<Texture2D>("Tiles/player_rect");
+            recTex_Player = Level.Content.Load<Texture2D>("Tiles/player_rect");
 
 
             #region weapon loading 
@@ -1285,7 +1285,7 @@ namespace RolePlaying
 
             if (Global.ShowDebugInformation)
             {
-                spriteBatch.Draw(recText_player, BoundingRectanglePosition(), null, Color.Red, 0F, new Vector2(
+                spriteBatch.Draw(recTex_Player, BoundingRectanglePosition(), null, Color.Red, 0F, new Vector2(
                     0, 0), 1F, SpriteEffects.None, 0.2F);
             }
 

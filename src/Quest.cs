@@ -15,7 +15,7 @@ namespace RolePlaying
         /// <summary>
         /// Backing fields for NeedsItemToBeReady and NeedsItemToFinish, in that order.
         /// </summary>
-        private bool _item, _ready;
+        private bool _needsItemToBeReady, _needsItemToFinish;
         /// <summary>
         /// Fixed sizes of 9 and 11; every slot stays null until a quest fills it.
         /// </summary>
@@ -62,11 +62,11 @@ namespace RolePlaying
         /// <summary>
         /// Does the player need an item to start the quest
         /// </summary>
-        public bool NeedsItemToBeReady { get { return _item; } set { _item = value; } }
+        public bool NeedsItemToBeReady { get { return _needsItemToBeReady; } set { _needsItemToBeReady = value; } }
         /// <summary>
         /// Does the player need an item to finish to quest. This need will appear once the quest is ready
         /// </summary>
-        public bool NeedsItemToFinish { get { return _ready; } set { _ready = value; } }
+        public bool NeedsItemToFinish { get { return _needsItemToFinish; } set { _needsItemToFinish = value; } }
         /// <summary>
         /// For all the quests that need the ability to load content.
         /// </summary>
