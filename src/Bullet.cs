@@ -175,9 +175,9 @@ namespace RolePlaying
             }
         }
 
-        public void OnHit(Player collectedBy)
+        public void OnHit(Player hitPlayer)
         {
-            collectedBy.OnKilled();
+            hitPlayer.OnKilled();
             Destroy();
         }
 

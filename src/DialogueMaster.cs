@@ -129,9 +129,9 @@ namespace RolePlaying
             {
                 if (DialogueQue.Count > 0)
                 {
-                    int limit = DialogueQue.Count - 1;
+                    int lastIndex = DialogueQue.Count - 1;
 
-                    if (DialogueQue[limit].Sound != dia.Sound)
+                    if (DialogueQue[lastIndex].Sound != dia.Sound)
                     {
                         DialogueQue.Add(dia);
                     }
@@ -172,26 +172,26 @@ namespace RolePlaying
         public static void SelectDialogueOption(Player player, NPC actor, GameTime gameTime)
         {
             ShowSelectionBox = false;
-            DialogueOption seldia = DialogueOptions[DiaOptionSelectionIndex];
+            DialogueOption selectedOption = DialogueOptions[DiaOptionSelectionIndex];
             int quest_index = -1;
             Quest SelectedQuest = null;
             actor.IsTalking = true;
 
-            // Only these two kinds have no quest attached; all other kinds read seldia.quest.
-            if (seldia.type != DialOption_Player.NoTopic && seldia.type != DialOption_Player.EndTalk)
+            // Only these two kinds have no quest attached; all other kinds read selectedOption.quest.
+            if (selectedOption.type != DialOption_Player.NoTopic && selectedOption.type != DialOption_Player.EndTalk)
             {
-                quest_index = seldia.quest.index;
-                SelectedQuest = seldia.quest;
+                quest_index = selectedOption.quest.index;
+                SelectedQuest = selectedOption.quest;
             }
 
 
-            AddDialogueToQue(seldia.dialogue);
+            AddDialogueToQue(selectedOption.dialogue);
             // The chosen option is taken out so it cannot be picked again, and the cursor goes
             // back to the top.
-            DialogueOptions.Remove(seldia);
+            DialogueOptions.Remove(selectedOption);
             DiaOptionSelectionIndex = 0;
 
-            switch (seldia.type)
+            switch (selectedOption.type)
             {
                 case DialOption_Player.WhoAreYou:
                     actor.askedForName = true;

@@ -94,10 +94,10 @@ namespace RolePlaying
         /// <param name="serviceProvider">
         /// The service provider that will be used to construct a ContentManager.
         /// </param>
-        /// <param name="fileStream">
+        /// <param name="tileStream">
         /// A stream containing the tile data.
         /// </param>
-        public Level(IServiceProvider serviceProvider, Stream fileStream, Stream heightStream, string levelName, int levelIndex, Camera _cam)
+        public Level(IServiceProvider serviceProvider, Stream tileStream, Stream heightStream, string levelName, int levelIndex, Camera _cam)
         {
             // Create a new content manager to load content used just by this level.
             content = new ContentManager(serviceProvider, "Content");
@@ -109,7 +109,7 @@ namespace RolePlaying
 
             hudFont = Content.Load<SpriteFont>("Fonts/Hud");
 
-            LoadTilesFromFile(fileStream);
+            LoadTilesFromFile(tileStream);
             // Must run after LoadTilesFromFile, because it writes GroundLevel into the MapObjects
             // that call creates.
             LoadHeightFile(heightStream);
@@ -149,7 +149,7 @@ namespace RolePlaying
             {
                 string line = reader.ReadLine();
                 int width = 0;
-                int heigth = 0;
+                int height = 0;
 
                 while (line != null)
         {
@@ -165,10 +165,10 @@ namespace RolePlaying
                     {
                         // Row n of the height file sets the ground level of row n of the tile
                         // grid. More rows than tileCountY runs past the array and throws.
-                        this.tiles[width, heigth].GroundLevel = Convert.ToInt32(tiles[width]);
+                        this.tiles[width, height].GroundLevel = Convert.ToInt32(tiles[width]);
                     }
                     line = reader.ReadLine();
-                    ++heigth;
+                    ++height;
                 }
             }
 
@@ -185,7 +185,7 @@ namespace RolePlaying
                 string line = reader.ReadLine();
                 
                 int width = 0;
-                int heigth = 0;
+                int height = 0;
 
                 while (line != null)
                 {
@@ -199,10 +199,10 @@ namespace RolePlaying
                     
                     for ( width = 0; width < lvlInfo.tileCountX; ++width)
                     {
-                        lines[width, heigth] = tiles[width];
+                        lines[width, height] = tiles[width];
                     }
                     line = reader.ReadLine();
-                    ++heigth;
+                    ++height;
                 }
             }
                         
@@ -630,9 +630,8 @@ namespace RolePlaying
             // cells, reports the full 64 by 64 cell.
             if (x < lvlInfo.tileCountX && y < lvlInfo.tileCountY && x != -1 && y != -1)
             {
-                KindOfObject Onttype;
-                Onttype = tiles[x, y].typeOfObject;
-                if (Onttype == KindOfObject.Border)
+                KindOfObject objectType = tiles[x, y].typeOfObject;
+                if (objectType == KindOfObject.Border)
                 {
                     return tiles[x, y].rectange;
                 }
@@ -724,8 +723,8 @@ namespace RolePlaying
             for (int i = 0; i < itemsInThisLevel.Count; i++)
             {
                 Item item = itemsInThisLevel[i];
-                Vector2 temp = new Vector2(player.Position.X - item.Position.X, player.Position.Y - item.Position.Y);
-                if (temp.Length() < 100f)
+                Vector2 distance = new Vector2(player.Position.X - item.Position.X, player.Position.Y - item.Position.Y);
+                if (distance.Length() < 100f)
                 {
                     item.DisplayName = true;
                 }

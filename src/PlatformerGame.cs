@@ -325,10 +325,10 @@ namespace RolePlaying
 
                 var path = string.Format("Content/Levels/{0}", Global.levelNames[levelIndex]);
 
-                using System.IO.Stream fp = TitleContainer.OpenStream(path + "/height.ldf");
-                using (Stream fs = TitleContainer.OpenStream(path + "/tiles.ldf"))
+                using System.IO.Stream heightStream = TitleContainer.OpenStream(path + "/height.ldf");
+                using (Stream tileStream = TitleContainer.OpenStream(path + "/tiles.ldf"))
                 {
-                    level = new Level(Services, fs, fp, Global.levelNames[levelIndex], levelIndex, this._camera);
+                    level = new Level(Services, tileStream, heightStream, Global.levelNames[levelIndex], levelIndex, this._camera);
                 }
 
 
@@ -412,9 +412,9 @@ namespace RolePlaying
                 if (statusPosition == nullVector)
                 {
 
-                    Vector2 status_helper = new Vector2(status.Width, status.Height);
+                    Vector2 statusSize = new Vector2(status.Width, status.Height);
 
-                    statusPosition = level.Player.Position - status_helper / 2;
+                    statusPosition = level.Player.Position - statusSize / 2;
                     statusPosition.Y = statusPosition.Y + 120;
                 }
 
@@ -442,7 +442,7 @@ namespace RolePlaying
 
             DrawHealthPoints(level.Player);
             DrawManaPoints(level.Player);
-            float versionStringWith = Global.hudFont.MeasureString(questText).X;
+            float questTextWidth = Global.hudFont.MeasureString(questText).X;
             float versionStringHeight = Global.hudFont.MeasureString(versionString).Y;
             float fontHigh = Global.hudFont.MeasureString(versionString).Y;
 
@@ -485,7 +485,7 @@ namespace RolePlaying
                 if(DialogueMaster.ShowSelectionBox)
                 {
                     hudBatch.Draw(questFrame, selectionBoxPosition - new Vector2(questFrame.Width / 2, 0), Color.Yellow);
-                    selectionBoxPosition = selectionBoxPosition - new Vector2(versionStringWith / 2, 0);
+                    selectionBoxPosition = selectionBoxPosition - new Vector2(questTextWidth / 2, 0);
                     int i = 0;
                     foreach (DialogueOption TMPdiaOption in DialogueMaster.DialogueOptions)
                     {
@@ -506,7 +506,7 @@ namespace RolePlaying
             if (DialogueMaster.ShowDialogueBox)
             {
                 hudBatch.Draw(questFrame, dialogBoxPosition - new Vector2(questFrame.Width / 2, 0), Color.White);
-                dialogBoxPosition = dialogBoxPosition - new Vector2(versionStringWith / 2, 0);
+                dialogBoxPosition = dialogBoxPosition - new Vector2(questTextWidth / 2, 0);
                 DrawShadowedString(Global.hudFont, DialogueMaster.DialogueTextToDisplay, dialogBoxPosition + new Vector2(5, versionStringHeight + 5), Color.Wheat);
 
             }
@@ -528,7 +528,7 @@ namespace RolePlaying
             if (level.Player.InventoryIsOpen)
             {
                 Vector2 itemScale = new Vector2(1.5F, 1.5F);
-                Vector2 framePosition = new Vector2(3, 3);
+                Vector2 itemTextureScale = new Vector2(3, 3);
                 Vector2 invOverlaySize = new Vector2(inventoryOverlay.Width, inventoryOverlay.Height);
                 float devString = Global.endFont.MeasureString("Spieler").X;
                 float invOverlayY = screenMiddle.Y - baseScreenSize.Y / 2 + invOverlaySize.Y;
@@ -537,9 +537,9 @@ namespace RolePlaying
                 float textLineSpace = Global.endFont.MeasureString("Leo").Y;
                 
                 Vector2 leftInvOverlayPos = new Vector2(leftInvOverlayX, invOverlayY) - invOverlaySize / 2;
-                Vector2 rigthInvOverlayPos = new Vector2(rightInvOverlayX, invOverlayY) - invOverlaySize / 2;
+                Vector2 rightInvOverlayPos = new Vector2(rightInvOverlayX, invOverlayY) - invOverlaySize / 2;
 
-                Vector2 leftFramePosition = leftInvOverlayPos - new Vector2(versionStringWith / 2, 0) + new Vector2(320, 25) * itemScale;
+                Vector2 leftFramePosition = leftInvOverlayPos - new Vector2(questTextWidth / 2, 0) + new Vector2(320, 25) * itemScale;
                 Vector2 leftOverlayText = leftInvOverlayPos + new Vector2(199, 823);
 
                 String invItemText = "";
@@ -551,32 +551,32 @@ namespace RolePlaying
                 {
                     float leftDevString = Global.endFont.MeasureString(level.Player.Inventory[i].Count.ToString()).X;
                     Vector2 posLeftItem = leftInvOverlayPos + Global.InventoryPositions_Self[i] * itemScale;
-                    hudBatch.Draw(level.Player.Inventory[i].texture, posLeftItem, null, Color.White, 0f, new Vector2(0, 0), framePosition, SpriteEffects.None, 0f);
+                    hudBatch.Draw(level.Player.Inventory[i].texture, posLeftItem, null, Color.White, 0f, new Vector2(0, 0), itemTextureScale, SpriteEffects.None, 0f);
                     DrawShadowedString(Global.endFont, level.Player.Inventory[i].Count.ToString(), posLeftItem, Color.Red);
                 }
 
                 if (InventoryMaster.DisplaySecondInventory)
                 {
-                    Vector2 rightFramePosition = rigthInvOverlayPos - new Vector2(versionStringWith / 2, 0) + new Vector2(320, 25) * itemScale;
-                    hudBatch.Draw(inventoryOverlay, rigthInvOverlayPos, null, Color.White, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
+                    Vector2 rightFramePosition = rightInvOverlayPos - new Vector2(questTextWidth / 2, 0) + new Vector2(320, 25) * itemScale;
+                    hudBatch.Draw(inventoryOverlay, rightInvOverlayPos, null, Color.White, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
                     DrawShadowedString(Global.endFont, "Kiste", rightFramePosition, Color.Red);
                     for (int i = 0; i <= InventoryMaster.SecondInventory.Count - 1; i++)
                     {
-                        Vector2 posRightItem = rigthInvOverlayPos + Global.InventoryPositions_Self[i] * itemScale;
-                        hudBatch.Draw(InventoryMaster.SecondInventory[i].texture, posRightItem, null, Color.White, 0f, new Vector2(0, 0), framePosition, SpriteEffects.None, 0f);
+                        Vector2 posRightItem = rightInvOverlayPos + Global.InventoryPositions_Self[i] * itemScale;
+                        hudBatch.Draw(InventoryMaster.SecondInventory[i].texture, posRightItem, null, Color.White, 0f, new Vector2(0, 0), itemTextureScale, SpriteEffects.None, 0f);
                     }
                 }
-                Vector2 framePositionTMP;
+                Vector2 frameDrawPosition;
 
                 if (!InventoryMaster.FrameOnSecondInventory)
                 {
-                    framePositionTMP = leftInvOverlayPos + InventoryMaster.FramePosition() * itemScale - new Vector2(6, 4);
+                    frameDrawPosition = leftInvOverlayPos + InventoryMaster.FramePosition() * itemScale - new Vector2(6, 4);
                 }
                 else
                 {
-                    framePositionTMP = rigthInvOverlayPos + InventoryMaster.FramePosition() * itemScale - new Vector2(6, 4);
+                    frameDrawPosition = rightInvOverlayPos + InventoryMaster.FramePosition() * itemScale - new Vector2(6, 4);
                 }
-                hudBatch.Draw(itemFrame, framePositionTMP, null, Color.BlueViolet, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
+                hudBatch.Draw(itemFrame, frameDrawPosition, null, Color.BlueViolet, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
                 
                 List<Item> frameInventory = InventoryMaster.FrameOnSecondInventory ? InventoryMaster.SecondInventory : level.Player.Inventory;
                 if(InventoryMaster.FrameIndex()-1 < frameInventory.Count)

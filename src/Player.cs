@@ -704,12 +704,12 @@ namespace RolePlaying
             }
             // The keyboard is polled directly here, while movement below uses the keyboardState
             // that was passed in. Both are read in the same frame.
-            KeyboardState cK = Keyboard.GetState();
+            KeyboardState currentKeyboardState = Keyboard.GetState();
             
-            if (cK.IsKeyDown(Keys.I)) { pressed_Key_I = true; }
+            if (currentKeyboardState.IsKeyDown(Keys.I)) { pressed_Key_I = true; }
             // Actions fire when the key is released after a press was recorded. This gives one
             // action per press, however long the key is held.
-            if (cK.IsKeyUp(Keys.I) && pressed_Key_I == true)
+            if (currentKeyboardState.IsKeyUp(Keys.I) && pressed_Key_I == true)
             {
                 // The inventory cannot be toggled during an interaction. The latch is still
                 // cleared, so the press is dropped rather than delayed.
@@ -728,8 +728,8 @@ namespace RolePlaying
             }
 
             // Handle closing chest on keyboard hit
-            if (cK.IsKeyDown(Keys.Back)) { pressed_Key_Backspace = true; }
-            if (cK.IsKeyUp(Keys.Back) && pressed_Key_Backspace == true)
+            if (currentKeyboardState.IsKeyDown(Keys.Back)) { pressed_Key_Backspace = true; }
+            if (currentKeyboardState.IsKeyUp(Keys.Back) && pressed_Key_Backspace == true)
             {
                 // InteractingObject is read only when IsInteract is true. The latch is cleared
                 // either way, so a press outside a chest is dropped rather than delayed.
@@ -743,8 +743,8 @@ namespace RolePlaying
             }
 
             // Use an inventory item, or toggle the interaction
-            if (cK.IsKeyDown(Keys.E)) { pressed_Key_E = true; }
-            if (cK.IsKeyUp(Keys.E) && pressed_Key_E == true)
+            if (currentKeyboardState.IsKeyDown(Keys.E)) { pressed_Key_E = true; }
+            if (currentKeyboardState.IsKeyUp(Keys.E) && pressed_Key_E == true)
             {
                 pressed_Key_E = false;
                 if (this.InventoryIsOpen == true)
@@ -770,8 +770,8 @@ namespace RolePlaying
                 }
             }
 
-            if (cK.IsKeyDown(Keys.F3)) { pressed_Key_F3 = true; }
-            if (cK.IsKeyUp(Keys.F3))
+            if (currentKeyboardState.IsKeyDown(Keys.F3)) { pressed_Key_F3 = true; }
+            if (currentKeyboardState.IsKeyUp(Keys.F3))
             {
                 if (pressed_Key_F3 == true)
                 {
@@ -779,8 +779,8 @@ namespace RolePlaying
                     pressed_Key_F3 = false;
                 }
             }
-            if (cK.IsKeyDown(Keys.F4)) { pressed_Key_F4 = true; }
-            if (cK.IsKeyUp(Keys.F4))
+            if (currentKeyboardState.IsKeyDown(Keys.F4)) { pressed_Key_F4 = true; }
+            if (currentKeyboardState.IsKeyUp(Keys.F4))
             {
                 if (pressed_Key_F4 == true)
                 {
@@ -790,11 +790,11 @@ namespace RolePlaying
             }
 
             #region navigation
-            if (cK.IsKeyDown(Keys.Up))
+            if (currentKeyboardState.IsKeyDown(Keys.Up))
             {
                 pressed_Key_Up = true;
             }
-            if (cK.IsKeyUp(Keys.Up))
+            if (currentKeyboardState.IsKeyUp(Keys.Up))
             {
                 if (pressed_Key_Up == true)
                 {
@@ -813,11 +813,11 @@ namespace RolePlaying
                 }
             }
 
-            if (cK.IsKeyDown(Keys.Down))
+            if (currentKeyboardState.IsKeyDown(Keys.Down))
             {
                 pressed_Key_Down = true;
             }
-            if (cK.IsKeyUp(Keys.Down))
+            if (currentKeyboardState.IsKeyUp(Keys.Down))
             {
                 if (pressed_Key_Down == true)
                 {
@@ -835,11 +835,11 @@ namespace RolePlaying
                     pressed_Key_Down = false;
                 }
             }
-            if (cK.IsKeyDown(Keys.Left))
+            if (currentKeyboardState.IsKeyDown(Keys.Left))
             {
                 pressed_Key_Left = true;
             }
-            if (cK.IsKeyUp(Keys.Left))
+            if (currentKeyboardState.IsKeyUp(Keys.Left))
             {
                 if (pressed_Key_Left == true)
                 {
@@ -850,11 +850,11 @@ namespace RolePlaying
                     pressed_Key_Left = false;
                 }
             }
-            if (cK.IsKeyDown(Keys.Right))
+            if (currentKeyboardState.IsKeyDown(Keys.Right))
             {
                 pressed_Key_Right = true;
             }
-            if (cK.IsKeyUp(Keys.Right))
+            if (currentKeyboardState.IsKeyUp(Keys.Right))
             {
                 if (pressed_Key_Right == true)
                 {
@@ -865,11 +865,11 @@ namespace RolePlaying
                     pressed_Key_Right = false;
                 }
             }
-            if (cK.IsKeyDown(Keys.Enter))
+            if (currentKeyboardState.IsKeyDown(Keys.Enter))
             {
                 pressed_Key_Enter = true;
             }
-            if (cK.IsKeyUp(Keys.Enter))
+            if (currentKeyboardState.IsKeyUp(Keys.Enter))
             {
                 if (pressed_Key_Enter == true)
                 {
@@ -1016,13 +1016,13 @@ namespace RolePlaying
                 for (int x = leftTile; x <= rightTile; ++x)
                 {
                     // if tile is Vertical || Horizontal Passable
-                    CollisionKind tileType = Level.GetCollision(x, y, this);
+                    CollisionKind collision = Level.GetCollision(x, y, this);
 
-                    MapObject gameObjectType = Level.GetKindOfObjectAt(x, y);
+                    MapObject mapObject = Level.GetKindOfObjectAt(x, y);
 
                     #region Collision
 
-                    if (tileType != CollisionKind.None)
+                    if (collision != CollisionKind.None)
                     {
                         // Determine collision depth (with direction) and magnitude.
                         Rectangle tileBounds = Level.GetBoundsOfObjectAt(x, y);
@@ -1035,7 +1035,7 @@ namespace RolePlaying
                             // Resolve the collision along the shallow axis.
                             if (absDepthY < absDepthX)
                             {
-                                if (tileType == CollisionKind.Impassable)
+                                if (collision == CollisionKind.Impassable)
                                 {
                                     Position = new Vector2(Position.X, Position.Y + distancePlayerTile.Y);
                                     // The bounds are recalculated after each push so that later
@@ -1046,7 +1046,7 @@ namespace RolePlaying
                             }
                             else if (absDepthY > absDepthX)
                             {
-                                if (tileType == CollisionKind.Impassable)
+                                if (collision == CollisionKind.Impassable)
                                 {
                                     Position = new Vector2(Position.X + distancePlayerTile.X, Position.Y);
                                     bounds = BoundingRectangle;
@@ -1054,7 +1054,7 @@ namespace RolePlaying
                             }
                             else
                             {
-                                if (tileType == CollisionKind.Impassable)
+                                if (collision == CollisionKind.Impassable)
                                 {
                                     Position = new Vector2(Position.X + distancePlayerTile.X, Position.Y);
                                     bounds = BoundingRectangle;
@@ -1068,9 +1068,9 @@ namespace RolePlaying
 
                     // An object counts only if its tile row is at or above the player's feet row.
                     // This stops objects under the lower half of the box from firing.
-                    if (gameObjectType.Y <= this.Position.Y / 64f)
+                    if (mapObject.Y <= this.Position.Y / 64f)
                     {
-                        switch (gameObjectType.typeOfObject)
+                        switch (mapObject.typeOfObject)
                         {
                             case KindOfObject.Chest:
                                 break;
@@ -1274,11 +1274,11 @@ namespace RolePlaying
             // Draw hint on top of character if there are any to display
             if (HintIdx != HintIndex.NONE)
             {
-                float x_measure = Global.debugFont.MeasureString(Global.Hints[(int)HintIdx]).X;
+                float hintWidth = Global.debugFont.MeasureString(Global.Hints[(int)HintIdx]).X;
 
                 // The hint is centred over Position and placed 5% of the sprite texture height
                 // above it.
-                Vector2 hintPos = new Vector2(this.Position.X - x_measure / 2, this.Position.Y - sprite.Animation.Texture.Height * 1.05F);
+                Vector2 hintPos = new Vector2(this.Position.X - hintWidth / 2, this.Position.Y - sprite.Animation.Texture.Height * 1.05F);
 
                 spriteBatch.DrawString(Global.debugFont, Global.Hints[(int)HintIdx], hintPos, Color.Red);
             }
