@@ -174,14 +174,12 @@ namespace RolePlaying
             ShowSelectionBox = false;
             DialogueOption selectedOption = DialogueOptions[DiaOptionSelectionIndex];
             int quest_index = -1;
-            Quest SelectedQuest = null;
             actor.IsTalking = true;
 
             // Only these two kinds have no quest attached; all other kinds read selectedOption.quest.
             if (selectedOption.type != DialOption_Player.NoTopic && selectedOption.type != DialOption_Player.EndTalk)
             {
                 quest_index = selectedOption.quest.index;
-                SelectedQuest = selectedOption.quest;
             }
 
 

@@ -22,9 +22,6 @@ namespace RolePlaying
 
         public static void MoveInventoryFrame(FaceDirection direction, Player player)
         {
-            bool moved_X = false;
-            bool moved_Y = false;
-
             switch (direction)
             {
                 case FaceDirection.Left:
@@ -33,12 +30,10 @@ namespace RolePlaying
                     if (Frame_X > 1)
                     {
                         Frame_X--;
-                        moved_X = true;
                     }
                     else if (Frame_X == 1 && FrameOnSecondInventory)
                     {
                         Frame_X = 4;
-                        moved_X = true;
                         FrameOnSecondInventory = false;
                     }
 
@@ -49,13 +44,11 @@ namespace RolePlaying
                     if (Frame_X < 4)
                     {
                         Frame_X++;
-                        moved_X = true;
                     }
                     else if (Frame_X == 4 && DisplaySecondInventory && !FrameOnSecondInventory)
                     {
                         FrameOnSecondInventory = true;
                         Frame_X = 1;
-                        moved_X = true;
                     }
                     break;
                 case FaceDirection.Up:
@@ -64,7 +57,6 @@ namespace RolePlaying
                     if (Frame_Y > 1)
                     {
                         Frame_Y--;
-                        moved_Y = true;
                     }
                     break;
                 case FaceDirection.Down:
@@ -73,7 +65,6 @@ namespace RolePlaying
                     if (Frame_Y < 6)
                     {
                         Frame_Y++;
-                        moved_Y = true;
                     }
                     break;
             }

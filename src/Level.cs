@@ -143,8 +143,6 @@ namespace RolePlaying
 
         public void LoadHeightFile(Stream fileStream)
         {
-            string[,] lines = new string[lvlInfo.tileCountX, lvlInfo.tileCountX];
-            
             using (StreamReader reader = new StreamReader(fileStream))
             {
                 string line = reader.ReadLine();

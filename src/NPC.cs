@@ -507,8 +507,6 @@ namespace RolePlaying
             }
             // compute distance between player and currentNPC
             Vector2 distance = Level.Player.Position - this.Position;
-            float xDifference = Level.Player.Position.X - this.Position.X;
-            float yDifference = Level.Player.Position.Y - this.Position.Y;
 
             // Distance thresholds from the player are 50 px and 70 px. Under 50 px the NPC waits,
             // but only while the player talks to nobody. If the player is already interacting, the

@@ -384,10 +384,6 @@ namespace RolePlaying
 
         private void DrawScreen()
         {
-            Rectangle safeBounds = GraphicsDevice.Viewport.TitleSafeArea;
-            Vector2 screenMiddle = new Vector2(this.baseScreenSize.X / 2, this.baseScreenSize.Y / 2);
-            Color background = Color.Black;
-
             // Draw game state.
             Texture2D status = null;
 
@@ -433,46 +429,39 @@ namespace RolePlaying
 
             base.IsMouseVisible = false;
 
-            Rectangle safeBounds = GraphicsDevice.Viewport.TitleSafeArea;
-            int lvlIndex = (int)(level.Player.Position.X - baseScreenSize.X / 2);
-            int lvlIndex2 = (int)(level.Player.Position.Y - baseScreenSize.Y / 2);
             Vector2 screenMiddle = new Vector2(this.baseScreenSize.X / 2, this.baseScreenSize.Y / 2);
             Vector2 zoomVector = new Vector2(this._camera.Transform.M11, this._camera.Transform.M12);
-            Vector2 camPosAdjust = new Vector2(this._camera.Position.X - baseScreenSize.X / 2, this._camera.Position.Y - baseScreenSize.Y / 2);
 
             DrawHealthPoints(level.Player);
             DrawManaPoints(level.Player);
             float questTextWidth = Global.hudFont.MeasureString(questText).X;
-            float versionStringHeight = Global.hudFont.MeasureString(versionString).Y;
-            float fontHigh = Global.hudFont.MeasureString(versionString).Y;
-
-            Color debugColors = Color.Black;
+            float lineHeight = Global.hudFont.MeasureString(versionString).Y;
 
             if (Global.ShowDebugInformation)
             {
-                DrawShadowedString(Global.debugFont, versionString, zoomVector + new Vector2(0, fontHigh * 1), Color.Yellow);
-                DrawShadowedString(Global.debugFont, "Raw pos: " + (int)level.Player.Position.X / 64 + " Y: " + (int)level.Player.Position.Y / 64, zoomVector + new Vector2(0, fontHigh * 2), Color.Yellow);
+                DrawShadowedString(Global.debugFont, versionString, zoomVector + new Vector2(0, lineHeight * 1), Color.Yellow);
+                DrawShadowedString(Global.debugFont, "Raw pos: " + (int)level.Player.Position.X / 64 + " Y: " + (int)level.Player.Position.Y / 64, zoomVector + new Vector2(0, lineHeight * 2), Color.Yellow);
 
 
-                DrawShadowedString(Global.debugFont, "Zoom: " + this._camera.Zoom.ToString(), zoomVector + new Vector2(0, fontHigh * 3), Color.Yellow);
+                DrawShadowedString(Global.debugFont, "Zoom: " + this._camera.Zoom.ToString(), zoomVector + new Vector2(0, lineHeight * 3), Color.Yellow);
 
-                DrawShadowedString(Global.debugFont, "CamPos: X:" + this._camera.Position.X + " Y: " + this._camera.Position.Y, zoomVector + new Vector2(0, fontHigh * 4), Color.Yellow);
-                DrawShadowedString(Global.debugFont, "Level: " + this.level.lvlInfo.displayString, zoomVector + new Vector2(0, fontHigh * 5), Color.Yellow);
-                DrawShadowedString(Global.debugFont, "ShallInteract: " + this.level.Player.ShallInteract, zoomVector + new Vector2(0, fontHigh * 6), Color.Orange);
-                DrawShadowedString(Global.debugFont, "CanInteract: " + this.level.Player.CanInteract, zoomVector + new Vector2(0, fontHigh * 7), Color.Orange);
-                DrawShadowedString(Global.debugFont, "IsInteract: " + this.level.Player.IsInteract, zoomVector + new Vector2(0, fontHigh * 8), Color.Orange);
-                DrawShadowedString(Global.debugFont, "TotalGameTime: " + gameTime.TotalGameTime, zoomVector + new Vector2(0, fontHigh * 9), Color.SkyBlue);
-                DrawShadowedString(Global.debugFont, "ElapsedGameTime: " + gameTime.ElapsedGameTime, zoomVector + new Vector2(0, fontHigh * 10), Color.SkyBlue);
-                DrawShadowedString(Global.debugFont, "Inventory X: " + InventoryMaster.Frame_X, zoomVector + new Vector2(0, fontHigh * 11), Color.Green);
-                DrawShadowedString(Global.debugFont, "Inventory Y: " + InventoryMaster.Frame_Y, zoomVector + new Vector2(0, fontHigh * 12), Color.Green);
-                DrawShadowedString(Global.debugFont, "Inventory Index: " + InventoryMaster.FrameIndex(), zoomVector + new Vector2(0, fontHigh * 13), Color.Green);
-                DrawShadowedString(Global.debugFont, "Height Index: " + this.level.Player.GroundLevel.ToString(), zoomVector + new Vector2(0, fontHigh * 14), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Allow Down: " + this.level.charactersInlevel[0].allow_WalkDown, zoomVector + new Vector2(0, fontHigh * 15), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Allow Up: " + this.level.charactersInlevel[0].allow_WalkUp, zoomVector + new Vector2(0, fontHigh * 16), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Allow Right: " + this.level.charactersInlevel[0].allow_WalkRight, zoomVector + new Vector2(0, fontHigh * 17), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Allow Left: " + this.level.charactersInlevel[0].allow_WalkLeft, zoomVector + new Vector2(0, fontHigh * 18), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Time to walk: " + this.level.charactersInlevel[0].timeSpanToWalk, zoomVector + new Vector2(0, fontHigh * 19), Color.Wheat);
-                DrawShadowedString(Global.debugFont, "Distance To Tile: " + this.level.charactersInlevel[0].distanceNPCTile, zoomVector + new Vector2(0, fontHigh * 20), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "CamPos: X:" + this._camera.Position.X + " Y: " + this._camera.Position.Y, zoomVector + new Vector2(0, lineHeight * 4), Color.Yellow);
+                DrawShadowedString(Global.debugFont, "Level: " + this.level.lvlInfo.displayString, zoomVector + new Vector2(0, lineHeight * 5), Color.Yellow);
+                DrawShadowedString(Global.debugFont, "ShallInteract: " + this.level.Player.ShallInteract, zoomVector + new Vector2(0, lineHeight * 6), Color.Orange);
+                DrawShadowedString(Global.debugFont, "CanInteract: " + this.level.Player.CanInteract, zoomVector + new Vector2(0, lineHeight * 7), Color.Orange);
+                DrawShadowedString(Global.debugFont, "IsInteract: " + this.level.Player.IsInteract, zoomVector + new Vector2(0, lineHeight * 8), Color.Orange);
+                DrawShadowedString(Global.debugFont, "TotalGameTime: " + gameTime.TotalGameTime, zoomVector + new Vector2(0, lineHeight * 9), Color.SkyBlue);
+                DrawShadowedString(Global.debugFont, "ElapsedGameTime: " + gameTime.ElapsedGameTime, zoomVector + new Vector2(0, lineHeight * 10), Color.SkyBlue);
+                DrawShadowedString(Global.debugFont, "Inventory X: " + InventoryMaster.Frame_X, zoomVector + new Vector2(0, lineHeight * 11), Color.Green);
+                DrawShadowedString(Global.debugFont, "Inventory Y: " + InventoryMaster.Frame_Y, zoomVector + new Vector2(0, lineHeight * 12), Color.Green);
+                DrawShadowedString(Global.debugFont, "Inventory Index: " + InventoryMaster.FrameIndex(), zoomVector + new Vector2(0, lineHeight * 13), Color.Green);
+                DrawShadowedString(Global.debugFont, "Height Index: " + this.level.Player.GroundLevel.ToString(), zoomVector + new Vector2(0, lineHeight * 14), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Allow Down: " + this.level.charactersInlevel[0].allow_WalkDown, zoomVector + new Vector2(0, lineHeight * 15), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Allow Up: " + this.level.charactersInlevel[0].allow_WalkUp, zoomVector + new Vector2(0, lineHeight * 16), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Allow Right: " + this.level.charactersInlevel[0].allow_WalkRight, zoomVector + new Vector2(0, lineHeight * 17), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Allow Left: " + this.level.charactersInlevel[0].allow_WalkLeft, zoomVector + new Vector2(0, lineHeight * 18), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Time to walk: " + this.level.charactersInlevel[0].timeSpanToWalk, zoomVector + new Vector2(0, lineHeight * 19), Color.Wheat);
+                DrawShadowedString(Global.debugFont, "Distance To Tile: " + this.level.charactersInlevel[0].distanceNPCTile, zoomVector + new Vector2(0, lineHeight * 20), Color.Wheat);
             }
 
             Vector2 dialogBoxPosition = new Vector2(screenMiddle.X, screenMiddle.Y - baseScreenSize.Y / 2.2f);
@@ -487,16 +476,14 @@ namespace RolePlaying
                     hudBatch.Draw(questFrame, selectionBoxPosition - new Vector2(questFrame.Width / 2, 0), Color.Yellow);
                     selectionBoxPosition = selectionBoxPosition - new Vector2(questTextWidth / 2, 0);
                     int i = 0;
-                    foreach (DialogueOption TMPdiaOption in DialogueMaster.DialogueOptions)
+                    foreach (DialogueOption diaOption in DialogueMaster.DialogueOptions)
                     {
-                        DialogueOption diaOption;
                         Color optionColor = Color.Wheat;
-                        diaOption = TMPdiaOption;
                         if (i == DialogueMaster.DiaOptionSelectionIndex)
                         {
                             optionColor = Color.Crimson;
                         }
-                        DrawShadowedString(Global.hudFont, diaOption.dialogue.Text, selectionBoxPosition + new Vector2(5, i * versionStringHeight + 5), optionColor);
+                        DrawShadowedString(Global.hudFont, diaOption.dialogue.Text, selectionBoxPosition + new Vector2(5, i * lineHeight + 5), optionColor);
                         i++;
                     }
 
@@ -507,7 +494,7 @@ namespace RolePlaying
             {
                 hudBatch.Draw(questFrame, dialogBoxPosition - new Vector2(questFrame.Width / 2, 0), Color.White);
                 dialogBoxPosition = dialogBoxPosition - new Vector2(questTextWidth / 2, 0);
-                DrawShadowedString(Global.hudFont, DialogueMaster.DialogueTextToDisplay, dialogBoxPosition + new Vector2(5, versionStringHeight + 5), Color.Wheat);
+                DrawShadowedString(Global.hudFont, DialogueMaster.DialogueTextToDisplay, dialogBoxPosition + new Vector2(5, lineHeight + 5), Color.Wheat);
 
             }
 
@@ -530,11 +517,9 @@ namespace RolePlaying
                 Vector2 itemScale = new Vector2(1.5F, 1.5F);
                 Vector2 itemTextureScale = new Vector2(3, 3);
                 Vector2 invOverlaySize = new Vector2(inventoryOverlay.Width, inventoryOverlay.Height);
-                float devString = Global.endFont.MeasureString("Spieler").X;
                 float invOverlayY = screenMiddle.Y - baseScreenSize.Y / 2 + invOverlaySize.Y;
                 float leftInvOverlayX = screenMiddle.X - baseScreenSize.X / 5;
                 float rightInvOverlayX = screenMiddle.X + baseScreenSize.X / 5;
-                float textLineSpace = Global.endFont.MeasureString("Leo").Y;
                 
                 Vector2 leftInvOverlayPos = new Vector2(leftInvOverlayX, invOverlayY) - invOverlaySize / 2;
                 Vector2 rightInvOverlayPos = new Vector2(rightInvOverlayX, invOverlayY) - invOverlaySize / 2;
@@ -542,14 +527,11 @@ namespace RolePlaying
                 Vector2 leftFramePosition = leftInvOverlayPos - new Vector2(questTextWidth / 2, 0) + new Vector2(320, 25) * itemScale;
                 Vector2 leftOverlayText = leftInvOverlayPos + new Vector2(199, 823);
 
-                String invItemText = "";
-
                 hudBatch.Draw(inventoryOverlay, leftInvOverlayPos, null, Color.White, 0f, new Vector2(0, 0), itemScale, SpriteEffects.None, 0f);
                 DrawShadowedString(Global.endFont, "Spieler", leftFramePosition, Color.Red);
 
                 for (int i = 0; i <= level.Player.ItemsInInvCount() - 1; i++)
                 {
-                    float leftDevString = Global.endFont.MeasureString(level.Player.Inventory[i].Count.ToString()).X;
                     Vector2 posLeftItem = leftInvOverlayPos + Global.InventoryPositions_Self[i] * itemScale;
                     hudBatch.Draw(level.Player.Inventory[i].texture, posLeftItem, null, Color.White, 0f, new Vector2(0, 0), itemTextureScale, SpriteEffects.None, 0f);
                     DrawShadowedString(Global.endFont, level.Player.Inventory[i].Count.ToString(), posLeftItem, Color.Red);

@@ -1259,8 +1259,6 @@ namespace RolePlaying
                 flip = SpriteEffects.None;
             }
 
-            Vector2 hintDims = new Vector2(38, 77);
-
             // Add affec overlay onto player
             effectSprite.Draw(gameTime, spriteBatch, Position, flip);
 
