@@ -51,7 +51,7 @@ namespace RolePlaying
             get
             {
                 // Radius is larger than the texture: a 32 px wide texture gives a radius of 40.
-                return new Circle(Position, (float)texture.Width / 0.8f );
+                return new Circle(Position, texture.Width / 0.8f );
             }
         }
 

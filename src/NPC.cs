@@ -824,7 +824,7 @@ namespace RolePlaying
                 // The name is centred on Position and drawn 1.05 texture heights above it. It is
                 // measured every frame but drawn only when DisplayName is set.
                 float nameLength = Global.debugFont.MeasureString(Name).X;
-                Vector2 namePrint = new Vector2(Position.X - nameLength / 2, Position.Y - ((float)sprite.Animation.Texture.Height * 1.05f));
+                Vector2 namePrint = new Vector2(Position.X - nameLength / 2, Position.Y - (sprite.Animation.Texture.Height * 1.05f));
                 if (DisplayName)
                 {
                     spriteBatch.DrawString(Global.debugFont, Name, namePrint, Color.Red);

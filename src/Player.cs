@@ -536,7 +536,7 @@ namespace RolePlaying
             // Calculate bounds within texture size.
 
             #region bounds 
-            int width = (int)(idleAnimation.FrameWidth);
+            int width = idleAnimation.FrameWidth;
             // Width is the full frame width, so left is always 0. Height is taken from the frame
             // width, so the rectangle is square and sits at the bottom of the frame.
             int left = (idleAnimation.FrameWidth - width);
