@@ -15,7 +15,7 @@ namespace RolePlaying
 
         private float previousMouseWheelValue;
 
-        private float zoom;
+        private float currentZoom;
 
         private float previousZoom;
 
@@ -194,12 +194,12 @@ namespace RolePlaying
             }
 
             // Keeps the zoom of the last frame so a change is written to the console only once.
-            previousZoom = zoom;
-            zoom = Zoom;
+            previousZoom = currentZoom;
+            currentZoom = Zoom;
 
-            if (previousZoom != zoom)
+            if (previousZoom != currentZoom)
             {
-                Console.WriteLine(zoom);
+                Console.WriteLine(currentZoom);
             }
 
             MoveCamera(cameraMovement, _player);
